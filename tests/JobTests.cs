@@ -94,9 +94,9 @@ public class JobTests : Play
         Do("press Fire1");
         Assert.Equal("Attack", State("Dave"));
         Do("wait 0.6");
-        Assert.All(All("MinionBasis"), m => Assert.True(m.GetComponent<Animator>().enabled));
+        Assert.Equal(new[] { true, true }, Standing("MinionBasis"));
         Do("press Fire1", "wait 0.6");
-        Assert.All(All("MinionBasis"), m => Assert.False(m.GetComponent<Animator>().enabled));
+        Assert.Equal(new[] { false, false }, Standing("MinionBasis"));
         Assert.Equal(2, All("Bone").Count(b => !b.GetComponent<Rigidbody>().isKinematic));
         Assert.Equal(2, All("MinionMasked").Length);
         Do("wait 10");
@@ -111,7 +111,7 @@ public class JobTests : Play
         Do("press Fire2");
         Assert.Equal("Shockwave", State("Dave"));
         Do("wait 1");
-        Assert.All(All("MinionBasis"), m => Assert.False(m.GetComponent<Animator>().enabled));
+        Assert.Equal(new[] { false, false }, Standing("MinionBasis"));
         Assert.Null(Find("Shockwave"));
 
         float z = Position("Dave").z;

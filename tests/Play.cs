@@ -40,6 +40,9 @@ public abstract class Play
 
     protected static string State(string name) => Find(name).GetComponent<Animator>().state;
 
+    /// <summary>For each active object of that name, whether it still stands (its animator runs).</summary>
+    protected static bool[] Standing(string name) => All(name).Select(g => g.GetComponent<Animator>().enabled).ToArray();
+
     protected static float LifeBar => Find("LifeBar").transform.localScale.x;
 
     protected static int Lit(string bar) => Enumerable.Range(0, 8).Count(i => Find(bar + i).GetComponent<UnityEngine.UI.Image>().enabled);
