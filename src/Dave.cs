@@ -290,7 +290,8 @@ public class Dave : Entity
             m_moveDirection.z = Input.GetAxis("Vertical");
 
             // While the ray is on, the stick only aims the hero and he does not move.
-            transform.forward = m_moveDirection;
+            if (m_moveDirection.x != 0 || m_moveDirection.z != 0)
+                transform.forward = m_moveDirection;
             m_moveDirection = Vector3.zero;
         }
         else

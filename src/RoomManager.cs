@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 /// <summary>
 /// Drives one room: locks the entry door when the player enters, spawns minions in waves from the
-/// remaining counts, and opens the exit door once all counts reach zero.
+/// remaining counts, and opens the exit door once all counts reach zero and the last minion is defeated.
 /// </summary>
 public class RoomManager : MonoBehaviour
 {
@@ -17,8 +17,7 @@ public class RoomManager : MonoBehaviour
     private int m_currentEnnemies;
 
     /// <summary>
-    /// Remaining minions of each type still to be spawned or defeated; they only drop when one is
-    /// defeated, so spawning never lowers them.
+    /// Remaining minions of each type still to be spawned; each spawn lowers its type's count.
     /// </summary>
     [SerializeField] private int m_basisEnnemies = 5;
 
@@ -77,12 +76,15 @@ public class RoomManager : MonoBehaviour
         {
             case EnnemyType.MinionBasis:
                 ennemyPath += "MinionBasis";
+                m_basisEnnemies--;
                 break;
             case EnnemyType.MinionMasked:
                 ennemyPath += "MinionMasked";
+                m_maskedEnnemies--;
                 break;
             case EnnemyType.MinionMaster:
                 ennemyPath += "MinionMaster";
+                m_masterEnnemies--;
                 break;
             default:
                 ennemyPath += "MinionBasis";
@@ -112,24 +114,12 @@ public class RoomManager : MonoBehaviour
     {
         e.onEnnemyDefeated.RemoveListener(ennemyDefeated);
         m_currentEnnemies--;
-        switch (e.TypeEnnemy)
-        {
-            case EnnemyType.MinionBasis:
-                m_basisEnnemies--;
-                break;
-            case EnnemyType.MinionMasked:
-                m_maskedEnnemies--;
-                break;
-            case EnnemyType.MinionMaster:
-                m_masterEnnemies--;
-                break;
-        }
 
         // A single defeat refills only one slot, because trySpawnEnnemy spawns one minion and
         // SpawnEnnemy tops up only while below the cap.
         if(m_basisEnnemies > 0 || m_maskedEnnemies > 0 || m_masterEnnemies > 0)
             trySpawnEnnemy();
-        else
+        else if (m_currentEnnemies == 0)
             roomClean();
     }
     /// <summary>
@@ -146,7 +136,7 @@ public class RoomManager : MonoBehaviour
         else if (m_masterEnnemies > 0)
             SpawnEnnemy(EnnemyType.MinionMaster);
 
-        else
+        else if (m_currentEnnemies == 0)
             roomClean();
     }
 

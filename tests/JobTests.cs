@@ -64,18 +64,19 @@ public class JobTests : Play
         Choose(0, 0);
         EnterRoom1();
         Assert.Equal("Close", State("EntryDoor1"));
-        GameObject[] first = All("MinionBasis");
-        Assert.Equal(2, first.Length);
-        Assert.True(first[0].transform.position.x < 0 && first[1].transform.position.x > 0);
+        Assert.True(Position("MinionBasis").x < 0 && Position("MinionMasked").x > 0);
 
         var seen = new System.Collections.Generic.List<string>();
+        var spawned = new System.Collections.Generic.HashSet<Minion>();
         for (int i = 0; i < 60 && State("ExitDoor1") != "Open"; i++)
         {
             seen.AddRange(new[] { "MinionBasis", "MinionMasked", "MinionMaster" }.Where(n => All(n).Length > 0).Except(seen));
+            spawned.UnionWith(Object.FindObjectsOfType<Minion>());
             Assert.True(seen.Count > 0 && Object.FindObjectsOfType<Minion>().Count(m => m.Activated) <= 2);
             Do("press Fire1", "wait 0.6");
         }
         Assert.Equal(new[] { "MinionBasis", "MinionMasked", "MinionMaster" }, seen);
+        Assert.Equal(3, spawned.Count);
         Assert.All(Object.FindObjectsOfType<Minion>(), m => Assert.False(m.Activated));
         float life = LifeBar;
         Assert.True(life < 1);
@@ -94,11 +95,11 @@ public class JobTests : Play
         Do("press Fire1");
         Assert.Equal("Attack", State("Dave"));
         Do("wait 0.6");
-        Assert.Equal(new[] { true, true }, Standing("MinionBasis"));
+        Assert.Equal(new[] { true, true }, Standing("MinionBasis").Concat(Standing("MinionMasked")));
         Do("press Fire1", "wait 0.6");
-        Assert.Equal(new[] { false, false }, Standing("MinionBasis"));
+        Assert.Equal(new[] { false, false }, Standing("MinionBasis").Concat(Standing("MinionMasked")));
         Assert.Equal(2, All("Bone").Count(b => !b.GetComponent<Rigidbody>().isKinematic));
-        Assert.Equal(2, All("MinionMasked").Length);
+        Assert.Single(All("MinionMaster"));
         Do("wait 10");
         Assert.Empty(All("MinionBasis"));
     }
@@ -106,12 +107,12 @@ public class JobTests : Play
     [Fact]
     public void ShockwaveStrikesAroundDaveThenHeDabsOncePerRoom()
     {
-        Choose(0, 0);
+        Choose(2, 0);
         EnterRoom1();
         Do("press Fire2");
         Assert.Equal("Shockwave", State("Dave"));
         Do("wait 1");
-        Assert.Equal(new[] { false, false }, Standing("MinionBasis"));
+        Assert.Equal(new[] { false, false }, Standing("MinionBasis").Concat(Standing("MinionMasked")));
         Assert.Null(Find("Shockwave"));
 
         float z = Position("Dave").z;

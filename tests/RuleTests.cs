@@ -44,10 +44,11 @@ public class RuleTests : Play
     {
         bool[] Boats() => Enumerable.Range(0, 3).Select(i => Find("Boat" + i) != null).ToArray();
         Choose(0, 1);
-        Do("press Fire2");
+        Do("move 1 0", "wait 0.1", "move 0 0", "press Fire2");
         Assert.NotNull(Find("MagicRay"));
         Do("wait 1.6");
         Assert.Null(Find("MagicRay"));
+        Assert.Equal(90, Find("Dave").transform.eulerAngles.y, 1);
         Assert.Equal(new[] { true, false, false }, Boats());
         Do("wait 10");
         Assert.Equal(new[] { true, true, false }, Boats());
