@@ -74,7 +74,7 @@ public class Dave : Entity
         if (m_ennemies == null || m_ennemies.Count == 0) return null;
 
         float shortestDistance = -1;
-        Transform nearestEnnemies = null;
+        Transform nearestEnnemy = null;
 
         List<Ennemy> _ennemiesToRemove = new List<Ennemy>();
 
@@ -87,12 +87,12 @@ public class Dave : Entity
 
             // The activity check is inside, so an inactive enemy is skipped without becoming the
             // reference distance.
-            if (nearestEnnemies == null || Vector3.Distance(transform.position, e.transform.position) < shortestDistance)
+            if (nearestEnnemy == null || Vector3.Distance(transform.position, e.transform.position) < shortestDistance)
             {
                 if (!e.Activated) continue;
 
                 shortestDistance = Vector3.Distance(transform.position, e.transform.position);
-                nearestEnnemies = e.transform;
+                nearestEnnemy = e.transform;
             }
         }
 
@@ -103,15 +103,15 @@ public class Dave : Entity
             m_ennemies.Remove(e);
         }
 
-        return nearestEnnemies;
+        return nearestEnnemy;
     }
 
-    public void initDave(Caracteristics m_caracs)
+    public void initDave(Caracteristics caracs)
     {
-        m_life = m_maxLife = m_caracs.LifeAmount;
-        m_resistance = m_caracs.Resistance;
-        m_strenght = m_caracs.Attack;
-        m_power = m_caracs.Power;
+        m_life = m_maxLife = caracs.LifeAmount;
+        m_resistance = caracs.Resistance;
+        m_strenght = caracs.Attack;
+        m_power = caracs.Power;
     }
 
     protected override void initAnimator()
@@ -140,10 +140,10 @@ public class Dave : Entity
 
         m_canBeDamaged = false;
 
-        StartCoroutine(waitAndVeingDamadeable());
+        StartCoroutine(waitAndBecomeDamageable());
     }
 
-    IEnumerator waitAndVeingDamadeable()
+    IEnumerator waitAndBecomeDamageable()
     {
         yield return new WaitForSeconds(1.5f);
 

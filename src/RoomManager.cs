@@ -59,7 +59,7 @@ public class RoomManager : MonoBehaviour
     /// Cycles through the spawners in order, wrapping to the first after the last; with three
     /// spawners the sequence is 0, 1, 2, 0.
     /// </summary>
-    private GameObject getMoreFarSpawnLocation()
+    private GameObject getNextSpawnLocation()
     {
         GameObject ob = m_spawners[m_indexSpawner];
         if(m_indexSpawner < m_spawners.Length - 1)
@@ -95,7 +95,7 @@ public class RoomManager : MonoBehaviour
         // Instantiate fails.
         e = Resources.Load(ennemyPath) as GameObject;
 
-        GameObject spawnLocation = getMoreFarSpawnLocation(); 
+        GameObject spawnLocation = getNextSpawnLocation(); 
         e = Instantiate(e, spawnLocation.transform.position, spawnLocation.transform.rotation);
         Ennemy en = e.GetComponent<Ennemy>();
         en.Activated = true;
