@@ -131,7 +131,7 @@ public class Dave : Entity
         base.takeDamages(damages);
 
         // Percentage for the UI: 30 of 120 life gives 25.
-        float pct = (float)m_life / (float)m_maxLife * 100f;
+        float pct = (float)m_life / m_maxLife * 100f;
         onLifeUpdated.Invoke(pct);
 
         // The shockwave pose is not interrupted by the hurt animation.

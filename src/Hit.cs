@@ -61,7 +61,7 @@ public class Hit : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // Colliders without an Entity are ignored, so scenery never gets added.
-        if (!(bool)other.GetComponent<Entity>()) return;
+        if (!other.GetComponent<Entity>()) return;
         Entity entity = other.GetComponent<Entity>();
 
         // Same-team entities are skipped: enemies are team 1 and the hero team 0.
@@ -72,7 +72,7 @@ public class Hit : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (!(bool)other.GetComponent<Entity>()) return;
+        if (!other.GetComponent<Entity>()) return;
         Entity entity = other.GetComponent<Entity>();
 
         if (m_entities.Contains(entity))

@@ -23,7 +23,7 @@ public class ShockWageBehavior : StateMachineBehaviour
         {
             m_shockwaveOn = true;
             GameObject shockwave = Resources.Load("Powers/Shockwave") as GameObject;
-            shockwave = Instantiate(shockwave, animator.transform.position, animator.transform.rotation);
+            Instantiate(shockwave, animator.transform.position, animator.transform.rotation);
         }
     }
 
