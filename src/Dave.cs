@@ -240,7 +240,7 @@ public class Dave : Entity
     }
 
     /// <summary>
-    /// Presumably called from the shockwave animation; the hero then stays in the dab pose for 10
+    /// Called as the shockwave animation state exits; the hero then stays in the dab pose for 10
     /// s, ignoring input.
     /// </summary>
     public void endShockwave()
